@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class ControlsSounds : MonoBehaviour
+{
+	public AudioClip[] sounds;
+}

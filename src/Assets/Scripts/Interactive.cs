@@ -1,0 +1,4 @@
+using UnityEngine;
+
+[System.Serializable]
+public enum Interactive { Button, Lever, Knob, Switch, Misc }
