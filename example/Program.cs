@@ -1,6 +1,5 @@
-// The start, doing Unity's part: it builds the scenes "intro", "main" and "end" as their scene files
-// would hold them, with blank placeholder textures and clips, reads the player's input from standard
-// input a line at a time, and steps the frames of the engine's stand-in.
+// The start, doing Unity's part: it builds the scenes as their files would hold them, with blank
+// placeholder textures and clips, and plays the frames with the input read from standard input.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -20,10 +19,9 @@ public static class Program
 		Application.quit = false;
 		Application.log.Clear();
 		Application.LoadLevel(scene);
+		Application.Step(0);
 	}
 
-	// A line: KeyCode names pressed together, x=N and y=N for "Mouse X" and "Mouse Y" each frame,
-	// and the seconds that the line lasts (one frame when none is given).
 	public static void Line (string line){
 		float seconds = 0, mouseX = 0, mouseY = 0;
 		List<KeyCode> keys = new List<KeyCode>();
@@ -46,7 +44,7 @@ public static class Program
 
 	static Texture2D Texture (string name) => new Texture2D { name = name };
 
-	static AudioClip Clip (string name, float length = 1) => new AudioClip { name = name + ".ogg", length = length };
+	static AudioClip Clip (string name) => new AudioClip { name = name, length = 1 };
 
 	static AudioSource Sound (string name, bool playOnAwake = false){
 		AudioSource source = Make(name).AddComponent<AudioSource>();
@@ -72,7 +70,7 @@ public static class Program
 	// A control angle degrees to the right of straight ahead, with a handle
 	static Controls Control (string name, Interactive type, Transform buttons, float angle){
 		GameObject control = Make(name, buttons, 1.5f * Mathf.Sin(angle * Mathf.Deg2Rad), 0, 1.5f * MathF.Cos(angle * Mathf.Deg2Rad));
-		control.AddComponent<SphereCollider>().radius = 0.5f;
+		control.AddComponent<SphereCollider>();
 		Make("handle", control.transform);
 		Controls controls = control.AddComponent<Controls>();
 		controls.controlType = type;
@@ -97,7 +95,7 @@ public static class Program
 	}
 
 	static void MainScene (){
-		RenderSettings.skybox = new Material { name = "skybox" };
+		RenderSettings.skybox = new Material();
 		GameObject podObject = Make("pod", null, 0, 120, 0);
 		Transform podTransform = podObject.transform;
 		podObject.AddComponent<Rigidbody>();
@@ -123,7 +121,7 @@ public static class Program
 		pod.sea = Make("sea");
 		pod.splashDown = Make("splashDown").AddComponent<ParticleSystem>();
 		pod.atmosphere = Make("atmosphere");
-		pod.atmosphere.AddComponent<Renderer>().material = new Material { name = "atmosphere" };
+		pod.atmosphere.AddComponent<Renderer>().material = new Material();
 		(pod.atmosphereB = Make("atmosphereB")).SetActive(false);
 		pod.sunLight = Make("sun").transform;
 		pod.sunLight.gameObject.AddComponent<Light>();
@@ -155,7 +153,7 @@ public static class Program
 		Controls button = Control("button", Interactive.Button, buttons, 0);
 		button.specialFunction = "Rocket";
 		button.targetObject = pod.rightThruster;
-		button.sound = Clip("rocket", 2);
+		button.sound = Clip("rocket");
 		Control("lever", Interactive.Lever, buttons, 45);
 		Control("knob", Interactive.Knob, buttons, 90);
 		Control("switch", Interactive.Switch, buttons, -45);

@@ -1,6 +1,5 @@
-// Stand-in for the UnityEngine engine, which cannot run here: the members that the scripts call, doing
-// the engine's work they rely on. Nothing is rendered or heard: what a player would see or hear is
-// printed with the time and kept in Application.log.
+// Stand-in for the UnityEngine engine: the members that the scripts call, doing the engine's work they
+// rely on. What a player would see or hear is printed with the time and kept in Application.log.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -71,7 +70,6 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine (string methodName) => Call(methodName) is IEnumerator routine ? StartCoroutine(routine) : null;
 
-		// Unity finds the messages (Awake, Start, Update...) by name.
 		internal object Call (string methodName) => GetType().GetMethod(methodName)?.Invoke(this, null);
 	}
 
@@ -102,7 +100,7 @@ namespace UnityEngine
 	{
 		public Transform parent;
 		public Vector3 localPosition, localScale = new Vector3(1, 1, 1);
-		public Quaternion localRotation = Quaternion.identity;
+		public Quaternion localRotation = new Quaternion(0, 0, 0, 1);
 
 		public IEnumerator GetEnumerator () => Application.objects.Select(o => o.transform).Where(t => t.parent == this).GetEnumerator();
 
@@ -116,7 +114,7 @@ namespace UnityEngine
 			set => localRotation = parent ? Quaternion.Inverse(parent.rotation) * value : value;
 		}
 
-		public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
+		public Vector3 localEulerAngles => localRotation.eulerAngles;
 		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 		public Vector3 forward => rotation * new Vector3(0, 0, 1);
 
@@ -156,7 +154,6 @@ namespace UnityEngine
 	{
 		public float x, y, z, w;
 		public Quaternion (float x, float y, float z, float w){ this.x = x; this.y = y; this.z = z; this.w = w; }
-		public static Quaternion identity => new Quaternion(0, 0, 0, 1);
 		public static Quaternion Inverse (Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
 
 		public static Quaternion operator * (Quaternion a, Quaternion b) => new Quaternion(
@@ -193,8 +190,7 @@ namespace UnityEngine
 	{
 		public float r, g, b, a;
 		public Color (float r, float g, float b, float a = 1){ this.r = r; this.g = g; this.b = b; this.a = a; }
-		public static Color white => new Color(1, 1, 1);
-		public static Color black => new Color(0, 0, 0);
+		public static readonly Color white = new Color(1, 1, 1), black = new Color(0, 0, 0);
 		public static Color Lerp (Color a, Color b, float t) =>
 			new Color(Mathf.Lerp(a.r, b.r, t), Mathf.Lerp(a.g, b.g, t), Mathf.Lerp(a.b, b.b, t), Mathf.Lerp(a.a, b.a, t));
 	}
@@ -234,7 +230,7 @@ namespace UnityEngine
 		internal static bool pressed;
 		static float mouseX, mouseY;
 
-		// The host's part: the keys go down in the next frame and stay held, the mouse moves this much each frame.
+		// The host's part: keys down in the next frame and held, the mouse's move each frame
 		public static void Set (float mouseX, float mouseY, params KeyCode[] keys){
 			Input.mouseX = mouseX;
 			Input.mouseY = mouseY;
@@ -253,11 +249,9 @@ namespace UnityEngine
 		public static Resolution[] resolutions = { new Resolution { width = 800, height = 600 },
 			new Resolution { width = 1280, height = 720 }, new Resolution { width = 1920, height = 1080 } };
 		public static int width = 1280, height = 720;
-		public static bool fullScreen, lockCursor;
+		public static bool fullScreen = true, lockCursor;
 
 		public static void SetResolution (int width, int height, bool fullscreen){
-			Screen.width = width;
-			Screen.height = height;
 			fullScreen = fullscreen;
 			Application.Report($"resolution {width}x{height} " + (fullscreen ? "full screen" : "window"));
 		}
@@ -319,7 +313,7 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
-		public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
+		public Quaternion rotation => transform.rotation;
 		public void MoveRotation (Quaternion rot) => transform.rotation = rot;
 	}
 
@@ -344,7 +338,6 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		// The nearest active collider that the ray meets, from outside, within maxDistance.
 		public static bool Raycast (Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance){
 			hitInfo = new RaycastHit();
 			direction = direction * (1 / direction.magnitude);
@@ -375,7 +368,7 @@ namespace UnityEngine
 		static string levelToLoad, gui = "";
 		static bool building;
 
-		// The host's part: the scenes' builders by name, what was reported, whether Quit was called.
+		// The host's part: the scenes' builders, what was reported, whether Quit was called
 		public static Dictionary<string, System.Action> scenes = new Dictionary<string, System.Action>();
 		public static List<string> log = new List<string>();
 		public static bool quit;
@@ -393,7 +386,7 @@ namespace UnityEngine
 			System.Console.WriteLine($"{Time.time,7:0.00} {line}");
 		}
 
-		// The host's part: runs the frames of so many seconds, one frame at least, until Quit.
+		// The host's part: the frames of so many seconds, one at least, until Quit
 		public static void Step (float seconds){
 			for (int frames = System.Math.Max(1, (int)System.Math.Round(seconds / Time.deltaTime)); frames > 0 && !quit; frames--) {
 				Time.time = ++Time.frameCount * Time.deltaTime;
@@ -429,7 +422,7 @@ namespace UnityEngine
 			}
 		}
 
-		// Awake once and OnEnable for the behaviours of an object that is shown, and of its active children.
+		// Awake once and OnEnable for an object that is shown and its active children
 		internal static void Enable (GameObject shown){
 			foreach (Component component in shown.components) {
 				if (component is MonoBehaviour behaviour) {

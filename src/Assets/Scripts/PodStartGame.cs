@@ -17,7 +17,6 @@ public partial class Pod
 		StartCoroutine(radioSound.Radio(0, 3f));
 		phase = 1;
 		
-		// The descent: Control raises travelDistance over totalDistance seconds
 		Vector3 meteorStart = meteor.transform.position;
 		while(travelDistance < 1){
 			yield return null;
@@ -31,7 +30,6 @@ public partial class Pod
 		StartCoroutine(radioSound.Radio(1, 3f));
 		phase = 2;
 		
-		// The fall: Control raises the sea and stops it at 99
 		while(sea.transform.localPosition.y < 99){
 			yield return null;
 			transform.position = Vector3.Lerp(fallStart.position, fallEnd.position, sea.transform.localPosition.y / 99);
