@@ -413,6 +413,7 @@ namespace UnityEngine
 			Report("load " + levelToLoad);
 			objects.Clear();
 			coroutines.Clear();
+			gui = "";
 			building = true;
 			scenes[levelToLoad]();
 			building = false;
