@@ -44,8 +44,6 @@ namespace UnityEngine
 
 		public T GetComponent<T> () => components.OfType<T>().FirstOrDefault();
 
-		public Component GetComponent (System.Type type) => components.FirstOrDefault(type.IsInstanceOfType);
-
 		public void SetActive (bool value){
 			if (value == activeSelf) return;
 			activeSelf = value;
@@ -59,7 +57,6 @@ namespace UnityEngine
 		public GameObject gameObject;
 		public Transform transform => gameObject.transform;
 		public T GetComponent<T> () => gameObject.GetComponent<T>();
-		public Component GetComponent (System.Type type) => gameObject.GetComponent(type);
 	}
 
 	public class MonoBehaviour : Component

@@ -84,7 +84,7 @@ public class Controls : MonoBehaviour
 
 
 	virtual public void  Sound ( int sound  ) {
-		transform.parent.GetComponent<AudioSource>().PlayOneShot(((ControlsSounds)transform.parent.GetComponent(typeof(ControlsSounds))).sounds[sound]);
+		transform.parent.GetComponent<AudioSource>().PlayOneShot(transform.parent.GetComponent<ControlsSounds>().sounds[sound]);
 	}
 
 

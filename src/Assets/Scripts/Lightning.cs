@@ -30,7 +30,7 @@ public class Lightning : MonoBehaviour
 
 	virtual public void  Update (){
 		threshhold = Mathf.Lerp(threshhold,targetThreshhold,5*Time.deltaTime);
-		((BloomAndLensFlares)Camera.main.GetComponent(typeof(BloomAndLensFlares))).bloomThreshhold = threshhold;
+		Camera.main.GetComponent<BloomAndLensFlares>().bloomThreshhold = threshhold;
 	}
 
 

@@ -178,8 +178,8 @@ public partial class Pod : MonoBehaviour
         	
         	if(Input.GetKeyDown(KeyCode.Mouse0)){
         		if(Physics.Raycast(Camera.main.transform.position,Camera.main.transform.forward,out controlHit,10)){
-					if(controlHit.collider.GetComponent(typeof(Controls))){
-						controls = (Controls)controlHit.collider.GetComponent(typeof(Controls));
+					if(controlHit.collider.GetComponent<Controls>()){
+						controls = controlHit.collider.GetComponent<Controls>();
 						if(controls.controlType == Interactive.Button){
 							StartCoroutine(controls.UseButton());
 						}
