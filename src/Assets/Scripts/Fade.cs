@@ -34,7 +34,7 @@ public class Fade : MonoBehaviour
 
 
 	virtual public void  Update (){
-		this.fullScreenRect = new Rect(0f, 0f, Screen.width, Screen.height); // Fix for full-screen
+		fullScreenRect = new Rect(0f, 0f, Screen.width, Screen.height); // Fix for full-screen
 
 		fade = Mathf.MoveTowards(fade, fadeTarget, fadeSpeed * Time.deltaTime);
 		
@@ -56,13 +56,12 @@ public class Fade : MonoBehaviour
 
 
 	virtual public System.Collections.IEnumerator FadeInOut (){
-		bool activateOnFinish = true;
 		StartCoroutine(FadeIn(fadeDelay));
 		yield return new WaitForSeconds(3f);
 		FadeOut();
-        yield return new WaitForSeconds(1f / this.fadeSpeed);
+        yield return new WaitForSeconds(1f / fadeSpeed);
 		
-		if (this.nextSceneOnFadeOut == activateOnFinish){
+		if (nextSceneOnFadeOut){
 			Application.LoadLevel(nextSceneName);
 		}
 	}
@@ -70,6 +69,6 @@ public class Fade : MonoBehaviour
 
 	virtual public void  FadeOutIn (){
 		FadeOut();
-		StartCoroutine(FadeIn(1f / this.fadeSpeed + 0.1f));
+		StartCoroutine(FadeIn(1f / fadeSpeed + 0.1f));
 	}
 }

@@ -15,7 +15,6 @@ public class Menu : MonoBehaviour
 
 
 	virtual public void  Update (){
-    	 bool fullScreen  = true;
 		menuRect = new Rect(Screen.width*0.5f - 256, Screen.height*0.5f - 256 , 512, 512);
     	if(Input.GetKeyDown(KeyCode.Escape)){
     	if(menuOpen){
@@ -28,12 +27,12 @@ public class Menu : MonoBehaviour
     	if(Input.GetKeyDown(KeyCode.R)) Application.LoadLevel("main");
 		
 		if(Input.GetKeyDown(KeyCode.W))
-     	 if (Screen.fullScreen == fullScreen) {
+     	 if (Screen.fullScreen) {
 	     Resolution   res = Screen.resolutions[Screen.resolutions.Length - 3];
          Screen.SetResolution(res.width,res.height,false);
 		 } else {
-         Resolution  res2 = Screen.resolutions[Screen.resolutions.Length - 1];
-         Screen.SetResolution(res2.width,res2.height,true);
+         Resolution  res = Screen.resolutions[Screen.resolutions.Length - 1];
+         Screen.SetResolution(res.width,res.height,true);
          }
 		}
 	}

@@ -203,7 +203,6 @@ public partial class Pod : MonoBehaviour
 
 
 	virtual public void  Menu (){
-    	 bool fullScreen  = true;
 		reticleRect = new Rect(Screen.width*0.5f - 8, Screen.height*0.5f - 8 , 16, 16);
 		menuRect = new Rect(Screen.width*0.5f - 256, Screen.height*0.5f - 256 , 512, 512);
     	if(Input.GetKeyDown(KeyCode.Escape)){
@@ -217,12 +216,12 @@ public partial class Pod : MonoBehaviour
     	if(Input.GetKeyDown(KeyCode.R)) Application.LoadLevel("main");
 		
 		if(Input.GetKeyDown(KeyCode.W))
-     	 if (Screen.fullScreen == fullScreen) {
+     	 if (Screen.fullScreen) {
 	     Resolution   res = Screen.resolutions[Screen.resolutions.Length - 3];
          Screen.SetResolution(res.width,res.height,false);
 		 } else {
-         Resolution  res2 = Screen.resolutions[Screen.resolutions.Length - 1];
-         Screen.SetResolution(res2.width,res2.height,true);
+         Resolution  res = Screen.resolutions[Screen.resolutions.Length - 1];
+         Screen.SetResolution(res.width,res.height,true);
          }
 		}
 	}
