@@ -116,10 +116,6 @@ public partial class Pod : MonoBehaviour
 		Screen.lockCursor = true;
 
         if (phase >= 1) {
-			
-			float mouseX;
-			float mouseY;
-			Controls controls;
 
 			
 			//SKYBOX
@@ -155,8 +151,8 @@ public partial class Pod : MonoBehaviour
 			
 			//CONTROLS
 			//MOUSE CONTROLS
-			mouseX = Input.GetAxisRaw("Mouse X");
-            mouseY = Input.GetAxisRaw("Mouse Y");
+			float mouseX = Input.GetAxisRaw("Mouse X");
+            float mouseY = Input.GetAxisRaw("Mouse Y");
 			if (Camera.main.transform.localEulerAngles.z == 180) {invert = -1; }
         	else {invert = 1; }
         	
@@ -179,7 +175,7 @@ public partial class Pod : MonoBehaviour
         	if(Input.GetKeyDown(KeyCode.Mouse0)){
         		if(Physics.Raycast(Camera.main.transform.position,Camera.main.transform.forward,out controlHit,10)){
 					if(controlHit.collider.GetComponent<Controls>()){
-						controls = controlHit.collider.GetComponent<Controls>();
+						Controls controls = controlHit.collider.GetComponent<Controls>();
 						if(controls.controlType == Interactive.Button){
 							StartCoroutine(controls.UseButton());
 						}
