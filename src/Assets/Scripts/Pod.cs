@@ -101,8 +101,8 @@ public partial class Pod : MonoBehaviour
 
 
 	virtual public void  PodBob (){
-		Quaternion deltaRotation = Quaternion.Euler(Mathf.Sin(Time.time*0.8f)*3,0,Mathf.Sin(Time.time*0.7f)*4);
-		GetComponent<Rigidbody>().MoveRotation(deltaRotation);
+		Quaternion bobRotation = Quaternion.Euler(Mathf.Sin(Time.time*0.8f)*3,0,Mathf.Sin(Time.time*0.7f)*4);
+		GetComponent<Rigidbody>().MoveRotation(bobRotation);
 	}
 
 
